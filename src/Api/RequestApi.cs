@@ -77,7 +77,7 @@ namespace 语音合成助手.Api
         /// <summary>
         /// 获取配音员派系
         /// </summary>
-        public async static Task<JObject> getAnchorDatas(JObject param)
+        public async static Task<JObject> getAnchorDatas(JObject param = null)
         {
             return await Request.request(Common.APP.BaseUrl_data + "/api/api.php?c=1101&v=" + Common.APP.Version + "&t=" + Common.APP.TimeStamp + "&a=winyyhczs&d=" + Common.APP.MachineId, "GetAnchorDetailV2", param);
         }
@@ -85,7 +85,7 @@ namespace 语音合成助手.Api
         /// <summary>
         /// 获取背景音乐列表
         /// </summary>
-        public async static Task<JObject> queryOnlineMusicList(JObject param)
+        public async static Task<JObject> queryOnlineMusicList(JObject param = null)
         {
             return await Request.request(Common.APP.BaseUrl_data + "/api/api.php?c=1018&v=" + Common.APP.Version + "&t=" + Common.APP.TimeStamp + "&a=winyyhczs&d=" + Common.APP.MachineId, "QueryOnlineMusicList", param);
         }
@@ -93,7 +93,7 @@ namespace 语音合成助手.Api
         /// <summary>
         /// 获取模板列表
         /// </summary>
-        public async static Task<JObject> getTemplateDatas(JObject param)
+        public async static Task<JObject> getTemplateDatas(JObject param = null)
         {
             return await Request.request(Common.APP.BaseUrl_data + "/api/api.php?c=1025&v=" + Common.APP.Version + "&t=" + Common.APP.TimeStamp + "&a=winyyhczs&d=" + Common.APP.MachineId, "GetTextSamples", param);
         }

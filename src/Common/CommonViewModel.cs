@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using HandyControl.Controls;
-using HandyControl.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NPOI.HSSF.Util;
