@@ -80,12 +80,10 @@ namespace 语音合成助手.UserComponent
                 this.transferData = transferData_;
                 try
                 {
-                    if (transferData_.text.Length > 8)
+                    if (transferData_.text.Replace("\r\n", "").Replace("\n", "").Replace("\r", "").Replace("\t", "").Length > 8)
                     {
-                        // The text is cut to 8 characters only after line breaks and tabs are
-                        // removed. A 9-character text that contains a "\r\n" has only 7 characters
-                        // left, so Substring throws. The catch below then supplies the fallback
-                        // name.
+                        // The length is tested after line breaks and tabs are removed, the same
+                        // text that is cut to 8 characters, so Substring always has enough.
                         this.worksName_.Text = transferData_.text.Replace("\r\n", "").Replace("\n", "").Replace("\r", "").Replace("\t", "").Substring(0, 8);
                     }
                     else
