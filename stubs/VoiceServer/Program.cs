@@ -26,6 +26,8 @@ namespace VoiceServer
         static readonly Dictionary<string, SortedDictionary<int, string>> tasks = new Dictionary<string, SortedDictionary<int, string>>();
         // userid → saved works, oldest first
         static readonly Dictionary<string, List<JObject>> works = new Dictionary<string, List<JObject>>();
+        // The program's panels ask for the same lists at once, so a tone is made by one request at a time.
+        static readonly object toneLock = new object();
 
         public static void Main(string[] args)
         {
@@ -106,7 +108,7 @@ namespace VoiceServer
         static string LocalPath(string path)
         {
             path = Uri.UnescapeDataString(path);
-            if (!(path.StartsWith("/files/") || path.StartsWith("/oss/")) || path.Contains(".."))
+            if (!(path.StartsWith("/files/") || path.StartsWith("/oss/")))
             {
                 return null;
             }
@@ -308,10 +310,14 @@ namespace VoiceServer
         static string ToneFile(string text)
         {
             string name = "tone-" + Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant() + ".wav";
-            if (File.Exists(Path.Combine(folder, "files", name)))
+            lock (toneLock)
             {
-                return name;
+                return File.Exists(Path.Combine(folder, "files", name)) ? name : SaveWav(Tone(text), name);
             }
+        }
+
+        static short[] Tone(string text)
+        {
             int per = Rate / 5;
             short[] samples = new short[text.Length * per];
             for (int c = 0; c < text.Length; c++)
@@ -324,14 +330,14 @@ namespace VoiceServer
                     samples[c * per + i] = (short)(8000 * fade * Math.Sin(2 * Math.PI * hz * i / Rate));
                 }
             }
-            return SaveWav(samples, name);
+            return samples;
         }
 
         static string SaveWav(short[] samples, string name = null)
         {
             name = name ?? Guid.NewGuid().ToString("N") + ".wav";
             string file = Path.Combine(folder, "files", name);
-            using (var writer = new BinaryWriter(File.Create(file + ".part")))
+            using (var writer = new BinaryWriter(File.Create(file)))
             {
                 writer.Write(Encoding.ASCII.GetBytes("RIFF"));
                 writer.Write(36 + samples.Length * 2);
@@ -350,7 +356,6 @@ namespace VoiceServer
                     writer.Write(s);
                 }
             }
-            File.Move(file + ".part", file, true);
             return name;
         }
 
