@@ -105,21 +105,21 @@ namespace 语音合成助手.UserComponent
             Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog();
             dialog.Title = "语音合成助手-选择音乐";
             dialog.RestoreDirectory = true;
-            dialog.Multiselect = true;
+            // Only one file can be chosen, because only one piece of music is used.
+            dialog.Multiselect = false;
             dialog.Filter = "mp3文件|*.mp3";
             if (dialog.ShowDialog() == true)
             {
                 _mainWindow.ShowLoadingUpload();
                 string mp3Path = dialog.FileName;
-                // The name runs from after the last backslash up to the first dot, so
-                // "D:\bgm\my.song.mp3" gives "my". With Multiselect on, FileName holds only the
-                // first selected file.
-                string mp3Name = mp3Path.Substring(mp3Path.LastIndexOf("\\") + 1).Split('.').First();
+                // The name is the file name without its extension, so "D:\bgm\my.song.mp3" gives
+                // "my.song".
+                string mp3Name = System.IO.Path.GetFileNameWithoutExtension(mp3Path);
                 DateTime dateTime = DateTime.Now;
                 // The object key is "web2/music/", then year/month/day without zero padding, then
-                // the user id followed directly by the UTC second (0–59) and ".mp3". For example,
-                // user id 42 uploading at second 7 gives a file name of "427.mp3".
-                Uri intactUrl = AliyunOssUtil.upload("web2/music/" + dateTime.Year  + "/" + dateTime.Month + "/" + dateTime.Day  + "/" + APP.UserId + "" + DateTimeOffset.Now.ToUniversalTime().Second + ".mp3", mp3Path);
+                // the user id, "_" and the Unix time in milliseconds, and ".mp3". For example,
+                // user id 42 gives a file name such as "42_1796640000000.mp3".
+                Uri intactUrl = AliyunOssUtil.upload("web2/music/" + dateTime.Year  + "/" + dateTime.Month + "/" + dateTime.Day  + "/" + APP.UserId + "_" + DateTimeOffset.Now.ToUnixTimeMilliseconds() + ".mp3", mp3Path);
 
                 _mainWindow.CloseLoadingUpload();
 

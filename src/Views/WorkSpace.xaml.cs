@@ -346,22 +346,21 @@ namespace 语音合成助手.Views
             Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
             openFileDialog.Title = "语音合成助手-选择音乐";
             openFileDialog.RestoreDirectory = true;
-            openFileDialog.Multiselect = true;
+            // Only one file can be chosen, because only one piece of music is used.
+            openFileDialog.Multiselect = false;
             openFileDialog.Filter = "mp3文件|*.mp3";
 
             if ((bool)openFileDialog.ShowDialog())
             {
                 _mainWindow.ShowLoadingUpload();
                 string fileName = openFileDialog.FileName;
-                // The name stops at the first dot, so "my.song.mp3" becomes "my". Only the first
-                // file is used even though multiple selection is enabled.
+                // The name drops only the extension, so "my.song.mp3" becomes "my.song".
                 string fileFullName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
-                string[] strs = fileFullName.Split('.');
-                string music_name = strs[0];
+                string music_name = System.IO.Path.GetFileNameWithoutExtension(fileFullName);
                 DateTime now = DateTime.Now;
-                // The key holds the unpadded year, month and day plus the user id and the UTC
-                // second of the minute, which is 0–59 rather than a full timestamp.
-                var url = AliyunOssUtil.upload("web2/music/" + now.Year + "/" + now.Month + "/" + now.Day + "/" + APP.UserId + DateTimeOffset.Now.ToUniversalTime().Second + ".mp3", fileName);
+                // The key holds the unpadded year, month and day plus the user id, "_" and the Unix
+                // time in milliseconds, so no two uploads share a key.
+                var url = AliyunOssUtil.upload("web2/music/" + now.Year + "/" + now.Month + "/" + now.Day + "/" + APP.UserId + "_" + DateTimeOffset.Now.ToUnixTimeMilliseconds() + ".mp3", fileName);
                 _mainWindow.CloseLoadingUpload();
                 backgroundMusicName.Text = music_name;
                 backgroundMusicModel = new BackgroundMusicModel("", music_name, url.ToString());
