@@ -325,6 +325,15 @@ namespace 语音合成助手.UserComponent
 
             try
             {
+                // 释放上一次预览的播放设备、音频和定时器
+                if (this._device != null)
+                {
+                    this._device.PlaybackStopped -= Device_OnPlaybackStopped_;
+                    this._device.Dispose();
+                }
+                this._reader?.Dispose();
+                this.dt?.Stop();
+
                 // 读取音频文件
                 this._reader = new MediaFoundationReader(this.mixUrl);
                 this._device = new WaveOutEvent();
@@ -576,6 +585,7 @@ namespace 语音合成助手.UserComponent
         {
             if (this._reader == null)
             {
+                this._sliderLock = false;
                 return;
             }
                 
@@ -635,10 +645,10 @@ namespace 语音合成助手.UserComponent
         // 判断音频设备是否可用
         public bool CheckAudioDevice()
         {
-            MMDeviceEnumerator enumerator = new MMDeviceEnumerator();
+            using MMDeviceEnumerator enumerator = new MMDeviceEnumerator();
             // Only active output endpoints count, so a device that is present but disabled or
             // unplugged does not pass.
-            MMDeviceCollection mmDevices = enumerator.EnumerateAudioEndPoints(DataFlow.Render, DeviceState.Active);
+            using MMDeviceCollection mmDevices = enumerator.EnumerateAudioEndPoints(DataFlow.Render, DeviceState.Active);
             if (mmDevices.Count > 0)
             {
                 return true;

@@ -494,10 +494,11 @@ namespace 语音合成助手.Views
         /// </summary>
         public bool CheckAudioDevice()
         {
-            NAudio.CoreAudioApi.MMDeviceEnumerator enumerator = new NAudio.CoreAudioApi.MMDeviceEnumerator();
+            using NAudio.CoreAudioApi.MMDeviceEnumerator enumerator = new NAudio.CoreAudioApi.MMDeviceEnumerator();
             // Only active render endpoints count. With none, the user is told and playback is
             // refused.
-            if (enumerator.EnumerateAudioEndPoints(NAudio.CoreAudioApi.DataFlow.Render,NAudio.CoreAudioApi.DeviceState.Active).Count > 0)
+            using NAudio.CoreAudioApi.MMDeviceCollection mmDevices = enumerator.EnumerateAudioEndPoints(NAudio.CoreAudioApi.DataFlow.Render,NAudio.CoreAudioApi.DeviceState.Active);
+            if (mmDevices.Count > 0)
             {
                 return true;
             }
