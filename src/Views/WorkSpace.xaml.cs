@@ -136,6 +136,8 @@ namespace 语音合成助手.Views
             {
 
                 MessageBox.Show(ex.Message);
+                // Without valid stored anchor data the default anchor is kept.
+                return;
             }
             // An anchor must match on both id and name. The last match wins, and no match keeps
             // the default anchor.
@@ -319,7 +321,7 @@ namespace 语音合成助手.Views
         /// </summary>
         public void BackgroundMusic_Change(BackgroundMusicModel backgroundMusicModel_)
         {
-            this.backgroundMusicName.Text = "123";
+            this.backgroundMusicName.Text = backgroundMusicModel_.name;
             this.backgroundMusicModel = backgroundMusicModel_;
         }
         /// <summary>
