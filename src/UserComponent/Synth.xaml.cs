@@ -524,15 +524,15 @@ namespace 语音合成助手.UserComponent
         //获取lrc文件
         private async Task<string> GetLrc(string url)
         {
-            // The timing values are fixed and do not follow the loop or pause settings.
+            // The timing values are the loop and pause settings that AddBgm sends for the mix.
             Newtonsoft.Json.Linq.JObject lrcReqData = new Newtonsoft.Json.Linq.JObject
             {
                 { "text", transferData.text },
-                { "loopTime", 1 },
-                { "beforeTextTime", 2 },
-                { "afterTextTime", 2 },
+                { "loopTime", cycleTimes.Text.ToString() == "0" ? "-1" : cycleTimes.Text.ToString() },
+                { "beforeTextTime", beforeText.Text },
+                { "afterTextTime", afterText.Text },
                 { "audioUrl", url },
-                { "textInterval", 3 },
+                { "textInterval", cycleInterval.Text.ToString() == "0" ? "1" : cycleInterval.Text.ToString() },
             };
 
             var lrcRes = await RequestApi.GetLrc(lrcReqData);
