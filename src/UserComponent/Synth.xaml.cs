@@ -421,6 +421,13 @@ namespace 语音合成助手.UserComponent
                 { "textUrl", transferData.intactUrl },
             });
 
+            // 没有回复
+            if (null == synthRes)
+            {
+                MessageBox.Show("添加背景音乐失败，请重试！");
+                return false;
+            }
+
             // 判断请求状态码
             if (synthRes.ContainsKey("code") && "200" != synthRes["code"].ToString())
             {
@@ -460,6 +467,12 @@ namespace 语音合成助手.UserComponent
 
             // The lyrics are built from the mix URL before it is copied to OSS.
             var lrcUrl = await GetLrc(mixUrl);
+            if (null == lrcUrl)
+            {
+                _mainWindow.CloseLoadingSave();
+                MessageBox.Show("获取字幕失败，请重试！");
+                return;
+            }
 
             //合并文件上传oss
             Newtonsoft.Json.Linq.JObject reqData = new Newtonsoft.Json.Linq.JObject();
@@ -515,7 +528,7 @@ namespace 语音合成助手.UserComponent
             _mainWindow.CloseLoadingSave();
 
             // Only a "200" reply switches the main window menu.
-            if ("200" == managerRes["code"].ToString())
+            if ("200" == managerRes?["code"]?.ToString())
             {
                 _mainWindow.checkedMenu_4();
             }
@@ -537,7 +550,8 @@ namespace 语音合成助手.UserComponent
 
             var lrcRes = await RequestApi.GetLrc(lrcReqData);
 
-            return lrcRes["lrcUrl"].ToString();
+            // Without a reply or an lrcUrl in it, this gives null.
+            return lrcRes?["lrcUrl"]?.ToString();
         }
 
         //更新播放进度条

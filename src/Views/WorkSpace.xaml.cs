@@ -420,6 +420,12 @@ namespace 语音合成助手.Views
             _mainWindow.ShowLoadingSynth();
 
             splitData = await this.SplitText();
+            if (null == splitData)
+            {
+                Playing(null, null);
+                _mainWindow.CloseLoadingSynth();
+                return;
+            }
             // Frames are synthesized one after another. The first failure stops playback, closes
             // the loading view and abandons the run.
             for (int i = 0; i < splitData.totalFrames; i++)
@@ -530,6 +536,11 @@ namespace 语音合成助手.Views
                 {
                     { "text", oriText }
                 });
+                // Without a reply there is no split, and the caller stops.
+                if (null == reponse)
+                {
+                    return null;
+                }
                 var totalFrames = (int)reponse["totalFrames"];
                 var serverUris = ((JArray)reponse["serverUri"]).Select(j => (string)j).OfType<string>().ToArray();
                 var textArray = new string[totalFrames];
@@ -565,7 +576,7 @@ namespace 语音合成助手.Views
             }
             ChangePlayStatus("0");
             splitData = await this.SplitText();
-            if (!await Synth())
+            if (null == splitData || !await Synth())
             {
                 Playing(null, null);
                 return;
