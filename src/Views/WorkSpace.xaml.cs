@@ -122,7 +122,7 @@ namespace 语音合成助手.Views
             string anchorName_ = UserInfo.GetSettingString("anchorName");
             // Both a stored id and a stored name are required. Without them the default anchor is
             // kept.
-            if (anchorId == null || (String)"" == anchorId || anchorName_ == null || (String)"" == anchorName_)
+            if (anchorId == null || "" == anchorId || anchorName_ == null || "" == anchorName_)
             {
                 return;
             }
@@ -272,7 +272,7 @@ namespace 语音合成助手.Views
 
         private void Text_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if ((String)"" == this.text.Text)
+            if ("" == this.text.Text)
             {
                 textCount.Text = "0";
             }
@@ -386,13 +386,13 @@ namespace 语音合成助手.Views
         /// </summary>
         private async void ShowSynth(object sender, RoutedEventArgs e)
         {
-            if ((String)"" == text.Text)
+            if ("" == text.Text)
             {
                 MessageBox.Show("请输入配音内容");
                 return;
             }
             //未登录
-            if (UserInfo.GetSettingString("userid") == null || (String)"" == UserInfo.GetSettingString("userid"))
+            if (UserInfo.GetSettingString("userid") == null || "" == UserInfo.GetSettingString("userid"))
             {
                 //打开登录窗口
                 _mainWindow.ShowLoginPopup(null, null);
@@ -559,7 +559,7 @@ namespace 语音合成助手.Views
         }
         private async void PrePlay(object sender, RoutedEventArgs e)
         {
-            if ((String)"" == this.text.Text)
+            if ("" == this.text.Text)
             {
                 MessageBox.Show("请输入配音内容");
                 return;
@@ -738,7 +738,7 @@ namespace 语音合成助手.Views
         /// </summary>
         private bool CheckLoginAndSVip()
         {
-            if (UserInfo.GetSettingString("userid") == null || ((String)"" == UserInfo.GetSettingString("userid")))
+            if (UserInfo.GetSettingString("userid") == null || ("" == UserInfo.GetSettingString("userid")))
             {
                 _mainWindow.ShowLoginPopup(null, null);
                 return false;
