@@ -127,7 +127,7 @@ namespace 语音合成助手.Views
                 return;
             }
 
-            JObject result = new JObject();
+            JObject result;
             try
             {
                 result = JObject.Parse(UserInfo.GetSettingString("AnchorDatas"));
@@ -155,10 +155,9 @@ namespace 语音合成助手.Views
         }
         private void Text_SelectionChanged(object sender, RoutedEventArgs e)
         {
-            HandyControl.Controls.TextBox HandyControl_TextBox = (HandyControl.Controls.TextBox)sender;
             // The selection is cached here, and the rhotic, polyphonic and audition actions read
             // this value instead of the text box.
-            selectedText = HandyControl_TextBox.SelectedText;
+            selectedText = ((HandyControl.Controls.TextBox)sender).SelectedText;
         }
         private void InsertPause(object sender, RoutedEventArgs e)
         {
@@ -225,7 +224,7 @@ namespace 语音合成助手.Views
                 string pinyin = itemPinyin.Content.ToString();
                 this.PinYinPopup.IsOpen = false;
                 // The selected character is replaced by "[character=reading]".
-                this.text.SelectedText = "[" + selectedText + "=" + pinyin + "]"; ;
+                this.text.SelectedText = "[" + selectedText + "=" + pinyin + "]";
 
             }
         }
@@ -357,8 +356,7 @@ namespace 语音合成助手.Views
                 _mainWindow.ShowLoadingUpload();
                 string fileName = openFileDialog.FileName;
                 // The name drops only the extension, so "my.song.mp3" becomes "my.song".
-                string fileFullName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
-                string music_name = System.IO.Path.GetFileNameWithoutExtension(fileFullName);
+                string music_name = System.IO.Path.GetFileNameWithoutExtension(fileName);
                 DateTime now = DateTime.Now;
                 // The key holds the unpadded year, month and day plus the user id, "_" and the Unix
                 // time in milliseconds, so no two uploads share a key.
@@ -492,8 +490,7 @@ namespace 语音合成助手.Views
                 MessageBox.Show("获取完整音频失败，请重试！");
                 return false;
             }
-            string url = res["intactOssUrl"].ToString();
-            splitData.intactUrl = url;
+            splitData.intactUrl = res["intactOssUrl"].ToString();
             return true;
         }
 
@@ -692,8 +689,7 @@ namespace 语音合成助手.Views
                 MessageBox.Show(data["message"].ToString());
                 return false;
             }
-            string url = data["ossMp3Url"].ToString();
-            splitData.urlArray[splitData.currentSynthFrame - 1] = url;
+            splitData.urlArray[splitData.currentSynthFrame - 1] = data["ossMp3Url"].ToString();
             return true;
         }
         private void ChangePlayStatus(string status)
