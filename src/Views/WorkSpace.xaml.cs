@@ -765,14 +765,14 @@ namespace 语音合成助手.Views
                 return;
             }
             string oriText = "";
-            string overTurnoverText = FilterTextUtil.filterText(this.text.Text);
-            if (overTurnoverText.Length > 50)
+            string filteredText = FilterTextUtil.filterText(this.text.Text);
+            if (filteredText.Length > 50)
             {
-                oriText = overTurnoverText.Substring(0, 50);
+                oriText = filteredText.Substring(0, 50);
             }
             else
             {
-                oriText = overTurnoverText;
+                oriText = filteredText;
             }
             ChangePlayStatus("0");
             splitData = new SplitDataModel(1,1,1,new string[] { oriText }, new string[1],"","","");
