@@ -88,7 +88,7 @@ namespace 语音合成助手.UserComponent
                     }
                     else
                     {
-                        this.worksName_.Text = transferData_.text.Replace("\r\n", "").Replace("\n", "").Replace("\r", "").Replace("\t", "").Replace("\t", "");
+                        this.worksName_.Text = transferData_.text.Replace("\r\n", "").Replace("\n", "").Replace("\r", "").Replace("\t", "");
                     }
                     
                 }
@@ -407,11 +407,11 @@ namespace 语音合成助手.UserComponent
                 { "afterTextTime",  afterText.Text },
                 { "beforeTextTime", beforeText.Text },
                 { "bgMusicLow", bgMusicLow.IsChecked == true ? "1" : "0" },
-                { "loopTime", cycleTimes.Text.ToString() == "0" ? "-1" : cycleTimes.Text.ToString() },
+                { "loopTime", cycleTimes.Text == "0" ? "-1" : cycleTimes.Text },
                 { "musicEndTime", -1 },
                 { "musicStartTime", 0 },
                 { "musicVolumeRatio", bgmVoice.Value.ToString() },
-                { "textInterval", cycleInterval.Text.ToString() == "0" ? "1" : cycleInterval.Text.ToString() },
+                { "textInterval", cycleInterval.Text == "0" ? "1" : cycleInterval.Text },
                 { "textVolumeRatio", anchorVoice.Value.ToString() },
             };
 
@@ -491,7 +491,7 @@ namespace 语音合成助手.UserComponent
             }
    
 
-            Newtonsoft.Json.Linq.JObject reqData2 = new Newtonsoft.Json.Linq.JObject
+            Newtonsoft.Json.Linq.JObject saveReqData = new Newtonsoft.Json.Linq.JObject
             {
                 { "title", worksName_.Text },
                 { "audiourl", this.mixUrl },
@@ -500,7 +500,7 @@ namespace 语音合成助手.UserComponent
                 { "anchorstyle", "anchorst" },
                 { "anchordegree", 1 },
                 { "speed", transferData.speed },
-                { "musicname", selectBgm.Text.ToString() == "添加背景音乐" ? "" : selectBgm.Text.ToString() },
+                { "musicname", selectBgm.Text == "添加背景音乐" ? "" : selectBgm.Text },
                 { "musicurl", backgroundMusicModel.url },
                 { "text", transferData.text },
                 { "textlength", transferData.text.Length },
@@ -510,11 +510,11 @@ namespace 语音合成助手.UserComponent
                 { "totaltime", 100 },
                 { "afterTextTime", afterText.Text },
                 { "beforeTextTime", beforeText.Text },
-                { "loopTime", cycleTimes.Text.ToString() == "0" ? "-1" : cycleTimes.Text.ToString() },
+                { "loopTime", cycleTimes.Text == "0" ? "-1" : cycleTimes.Text },
                 { "musicEndTime", "-1" },
                 { "musicStartTime", 0 },
                 { "musicVolumeRatio", bgmVoice.Value },
-                { "textInterval", cycleInterval.Text.ToString() == "0" ? "1" : cycleInterval.Text.ToString() },
+                { "textInterval", cycleInterval.Text == "0" ? "1" : cycleInterval.Text },
                 { "textVolumeRatio", anchorVoice.Value },
                 { "iconurl", "" },
                 { "description", "语音合成助手专业配音软件" },
@@ -523,7 +523,7 @@ namespace 语音合成助手.UserComponent
             };
             
 
-            var managerRes = await RequestApi.managerUserWorks(reqData2);
+            var managerRes = await RequestApi.managerUserWorks(saveReqData);
 
             _mainWindow.CloseLoadingSave();
 
@@ -541,11 +541,11 @@ namespace 语音合成助手.UserComponent
             Newtonsoft.Json.Linq.JObject lrcReqData = new Newtonsoft.Json.Linq.JObject
             {
                 { "text", transferData.text },
-                { "loopTime", cycleTimes.Text.ToString() == "0" ? "-1" : cycleTimes.Text.ToString() },
+                { "loopTime", cycleTimes.Text == "0" ? "-1" : cycleTimes.Text },
                 { "beforeTextTime", beforeText.Text },
                 { "afterTextTime", afterText.Text },
                 { "audioUrl", url },
-                { "textInterval", cycleInterval.Text.ToString() == "0" ? "1" : cycleInterval.Text.ToString() },
+                { "textInterval", cycleInterval.Text == "0" ? "1" : cycleInterval.Text },
             };
 
             var lrcRes = await RequestApi.GetLrc(lrcReqData);
