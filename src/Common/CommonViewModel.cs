@@ -610,63 +610,51 @@ namespace 语音合成助手.Common
                     {
                         // Each track needs id, name and url. The same id may appear in more than
                         // one group, since each group is read separately.
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas1.Add(anchoModel);
+                        backgroundMusicDatas1.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[1]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas2.Add(anchoModel);
+                        backgroundMusicDatas2.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[2]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas3.Add(anchoModel);
+                        backgroundMusicDatas3.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[3]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas4.Add(anchoModel);
+                        backgroundMusicDatas4.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[4]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas5.Add(anchoModel);
+                        backgroundMusicDatas5.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[5]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas6.Add(anchoModel);
+                        backgroundMusicDatas6.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[6]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas7.Add(anchoModel);
+                        backgroundMusicDatas7.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[7]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas8.Add(anchoModel);
+                        backgroundMusicDatas8.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[8]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas9.Add(anchoModel);
+                        backgroundMusicDatas9.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[9]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas10.Add(anchoModel);
+                        backgroundMusicDatas10.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[10]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas11.Add(anchoModel);
+                        backgroundMusicDatas11.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
                     foreach (JObject s in (JArray)items[11]["item"])
                     {
-                        BackgroundMusicModel anchoModel = new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString());
-                        backgroundMusicDatas12.Add(anchoModel);
+                        backgroundMusicDatas12.Add(new BackgroundMusicModel(s["id"].ToString(), s["name"].ToString(), s["url"].ToString()));
                     }
 
 
